@@ -1,0 +1,63 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Starts the example's host afresh, on its own PlayerPrefs file, and keeps what is printed.
+/// </summary>
+public static class Game
+{
+    public static StringWriter Output;
+
+    public static void Start(string prefs, params string[] commands)
+    {
+        // The statics that the scenes share; time stops so the last test's scene does nothing more.
+        Global.Score = 0;
+        Global.gamestate = GameState.Start;
+        FishControl.state = FishState.Idle;
+        HUD.Share = false;
+        HUD.Watting = false;
+        Time.timeScale = 0f;
+        Application.isPlaying = true;
+        Host.Start(prefs ?? Path.GetTempFileName());
+        Console.SetOut(Output = new StringWriter());
+        Run(commands);
+    }
+
+    public static void Run(params string[] commands)
+    {
+        foreach (string command in commands)
+        {
+            Host.Run(command);
+        }
+    }
+
+    public static T Find<T>(string name)
+    {
+        return GameObject.Find(name).GetComponent<T>();
+    }
+
+    public static Transform Fish
+    {
+        get { return GameObject.Find("Fish").transform; }
+    }
+
+    // A round started on the saved best score, with this score, and the fish put on the bottom
+    // edge: the frame it dies.
+    public static void Die(int score)
+    {
+        Start(PlayerPrefs.path, "click Play", "click Play");
+        Global.Score = score;
+        Fish.position = new Vector3(0f, -420f, 0f);
+        Run("wait 0");
+    }
+
+    public static Transform[] ActiveObstacles()
+    {
+        return Find<ObstacleManager>("ObstacleManager").Obstacles.Where(o => o.gameObject.activeInHierarchy).ToArray();
+    }
+}
