@@ -56,6 +56,16 @@ public static class Game
         Run("wait 0");
     }
 
+    // The first pooled obstacle shown 200 units right of the fish: its point zone touches the fish,
+    // its box does not.
+    public static Transform ObstacleBesideTheFish()
+    {
+        Transform obstacle = Find<ObstacleManager>("ObstacleManager").Obstacles[0];
+        obstacle.gameObject.SetActive(true);
+        obstacle.position = Fish.position + new Vector3(200f, 0f, 0f);
+        return obstacle;
+    }
+
     public static Transform[] ActiveObstacles()
     {
         return Find<ObstacleManager>("ObstacleManager").Obstacles.Where(o => o.gameObject.activeInHierarchy).ToArray();

@@ -123,9 +123,7 @@ public class JobTests
     public void PassingAPointZoneScores()
     {
         Game.Start(null, "click Play", "click Play");
-        Transform obstacle = Game.Find<ObstacleManager>("ObstacleManager").Obstacles[0];
-        obstacle.gameObject.SetActive(true);
-        obstacle.position = Game.Fish.position + new Vector3(200f, 0f, 0f);
+        Game.ObstacleBesideTheFish();
 
         Game.Run("wait 0");
         Assert.Equal(1, Global.Score);

@@ -51,9 +51,7 @@ public class RuleTests
     public void APointZoneScoresOnceUntilItsObstacleIsRecycled()
     {
         Game.Start(null, "click Play", "click Play");
-        Transform obstacle = Game.Find<ObstacleManager>("ObstacleManager").Obstacles[0];
-        obstacle.gameObject.SetActive(true);
-        obstacle.position = Game.Fish.position + new Vector3(200f, 0f, 0f);
+        Transform obstacle = Game.ObstacleBesideTheFish();
         Game.Run("wait 0");
         Game.Fish.position += new Vector3(0f, 50f, 0f);
         Game.Run("wait 0");
@@ -64,8 +62,7 @@ public class RuleTests
         obstacle.position = new Vector3(200f, -500f, 0f);
         Game.Run("wait 0");
         Assert.False(obstacle.gameObject.activeInHierarchy);
-        obstacle.gameObject.SetActive(true);
-        obstacle.position = Game.Fish.position + new Vector3(200f, 0f, 0f);
+        Game.ObstacleBesideTheFish();
         Game.Run("wait 0");
         Assert.Equal(2, Global.Score);
     }
