@@ -26,7 +26,9 @@ public static class Host
         Screen.width = 720;
         Screen.height = 1280;
         PlayerPrefs.path = prefsPath;
+        // The frame that loads the menu, then its first frame.
         Application.LoadLevel(0);
+        Application.Frame();
         Application.Frame();
     }
 

@@ -23,8 +23,8 @@ public static class Game
         HUD.Watting = false;
         Time.timeScale = 0f;
         Application.isPlaying = true;
-        Host.Start(prefs ?? Path.GetTempFileName());
         Console.SetOut(Output = new StringWriter());
+        Host.Start(prefs ?? Path.GetTempFileName());
         Run(commands);
     }
 
