@@ -28,6 +28,14 @@ public static class Game
         Run(commands);
     }
 
+    // A fresh PlayerPrefs file holding this best score.
+    public static string Saved(int best)
+    {
+        PlayerPrefs.path = Path.GetTempFileName();
+        DataManager.SetHighScore(best);
+        return PlayerPrefs.path;
+    }
+
     public static void Run(params string[] commands)
     {
         foreach (string command in commands)

@@ -5,13 +5,6 @@ using Xunit;
 // One test a job, driven as a player would through the example's scenes and commands.
 public class JobTests
 {
-    static string Saved(int best)
-    {
-        PlayerPrefs.path = Path.GetTempFileName();
-        DataManager.SetHighScore(best);
-        return PlayerPrefs.path;
-    }
-
     [Fact]
     public void CameraFitsTheDesignAreaToTheScreen()
     {
@@ -47,7 +40,7 @@ public class JobTests
     [Fact]
     public void MenuShowsBestScoreCreditsRateAndPlay()
     {
-        Game.Start(Saved(7), "wait 0");
+        Game.Start(Game.Saved(7), "wait 0");
         Assert.Equal("7", Game.Find<UILabel>("HiScore").text);
 
         Game.Run("click Info");
@@ -136,7 +129,7 @@ public class JobTests
     [Fact]
     public void DeathFlashesSavesTheBeatenBestAndShowsGameOver()
     {
-        Saved(0);
+        Game.Saved(0);
         Game.Die(3);
         Assert.Equal(FishState.Death, FishControl.state);
         Assert.Contains("Audio: play Hit", Game.Output.ToString());
@@ -154,7 +147,7 @@ public class JobTests
     [Fact]
     public void AgainResetsTheRound()
     {
-        Saved(0);
+        Game.Saved(0);
         Game.Die(2);
         Game.Run("wait 1", "click Again");
         Assert.Equal(0, Global.Score);
@@ -169,7 +162,7 @@ public class JobTests
     [Fact]
     public void ShareUploadsAScreenshotWithTheScoreThenGivesTheButtonsBack()
     {
-        Saved(0);
+        Game.Saved(0);
         Game.Die(4);
         Game.Run("wait 1", "click Share", "wait 0");
         Assert.Contains("POST me/photos: image=fishies_fish_screenshot.png (2764800 bytes), message=I scored 4 on", Game.Output.ToString());
@@ -188,7 +181,7 @@ public class JobTests
     [Fact]
     public void AdsLayOutTheMenuBannerHideInPlayAndShowOnDeath()
     {
-        Saved(0);
+        Game.Saved(0);
         Game.Start(PlayerPrefs.path, "wait 0");
         Assert.Contains("AdMob: banner at BottomCenter\nAdMob: banner hidden\nAdMob: banner at BottomCenter", Game.Output.ToString().Replace("\r", ""));
 

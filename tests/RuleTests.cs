@@ -70,9 +70,7 @@ public class RuleTests
     [Fact]
     public void TheBestScoreIsWrittenOnlyWhenBeaten()
     {
-        PlayerPrefs.path = Path.GetTempFileName();
-        DataManager.SetHighScore(5);
-        string saved = File.ReadAllText(PlayerPrefs.path);
+        string saved = File.ReadAllText(Game.Saved(5));
 
         Game.Die(5);
         Assert.Equal(saved, File.ReadAllText(PlayerPrefs.path));
