@@ -152,6 +152,7 @@ public static class Scenes
         hud.ShareCompleted = Make("ShareCompleted", 0f, 0f, go, false);
         Button("Close", 0f, -100f, hud.ShareCompleted, go, "OnClose");
         hud.ShareFailed = Make("ShareFailed", 0f, 0f, go, false);
+        Button("Close", 0f, -100f, hud.ShareFailed, go, "OnClose");
         hud.Score = Label("Score", 0f, 380f, go);
         hud.HighScore = Label("HighScore", 180f, 380f, go);
         Label("Points", -180f, 380f, go).gameObject.AddComponent<Score>();

@@ -33,6 +33,8 @@ public class HUD : MonoBehaviour {
 
     public static bool Watting;
 
+    public static bool Failed;
+
     private float countershare = 1.0f;
 
 	// Use this for initialization
@@ -85,8 +87,8 @@ public class HUD : MonoBehaviour {
             }
         }
 
-        // Everything after the panel toggles in this block only runs once the upload succeeds; on
-        // failure the waiting panel stays up and the buttons stay disabled.
+        // Everything after the panel toggles in this block only runs once the upload succeeds; a
+        // failure is handled below.
         if (Watting)
         {
             ShareWatting.SetActive(true);
@@ -118,6 +120,17 @@ public class HUD : MonoBehaviour {
                     Watting = false;
                 }
             }
+        }
+
+        // A cancelled login or a failed upload shows the failure panel and gives the buttons back.
+        if (Failed)
+        {
+            ShareFailed.SetActive(true);
+            ShareWatting.SetActive(false);
+            ButtonShare.GetComponent<BoxCollider>().enabled = true;
+            ButtonAgain.GetComponent<BoxCollider>().enabled = true;
+            Watting = false;
+            Failed = false;
         }
         }
 

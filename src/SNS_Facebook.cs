@@ -92,6 +92,7 @@ public class SNS_Facebook : MonoBehaviour
         else
         {
             HUD.Share=false;   
+            HUD.Failed = true;
         }
     }
 
@@ -152,6 +153,10 @@ public class SNS_Facebook : MonoBehaviour
                     if (FB.IsLoggedIn)
                     {
                         Instance.StartCoroutine(Instance.fb_TakeScreenshot(msg, "fishies_fish_screenshot", "png"));
+                    }
+                    else
+                    {
+                        HUD.Failed = true;
                     }
                 });
             }

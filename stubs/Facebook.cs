@@ -35,9 +35,12 @@ namespace Facebook
     {
         public static bool IsLoggedIn { get; private set; }
 
+        // An error that a test makes the service answer with; null answers with success.
+        public static string Error;
+
         static FBResult Answer()
         {
-            return new FBResult { Error = IsLoggedIn ? null : "not logged in" };
+            return new FBResult { Error = IsLoggedIn ? Error : "not logged in" };
         }
 
         public static void Init(InitDelegate onInitComplete, HideUnityDelegate onHideUnity)

@@ -21,6 +21,8 @@ public static class Game
         FishControl.state = FishState.Idle;
         HUD.Share = false;
         HUD.Watting = false;
+        HUD.Failed = false;
+        Facebook.FB.Error = null;
         Time.timeScale = 0f;
         Application.isPlaying = true;
         Console.SetOut(Output = new StringWriter());

@@ -176,6 +176,15 @@ public class JobTests
         Assert.Null(GameObject.Find("ShareCompleted"));
         Assert.True(Game.Find<BoxCollider>("Again").enabled);
         Assert.True(Game.Find<BoxCollider>("Share").enabled);
+
+        // A failed upload shows the failure panel and gives the buttons back.
+        Game.Die(4);
+        Facebook.FB.Error = "upload failed";
+        Game.Run("wait 1", "click Share", "wait 0");
+        Assert.NotNull(GameObject.Find("ShareFailed"));
+        Assert.True(Game.Find<BoxCollider>("Again").enabled);
+        Game.Run("click Close");
+        Assert.Null(GameObject.Find("ShareFailed"));
     }
 
     [Fact]
