@@ -144,8 +144,8 @@ public class HUD : MonoBehaviour {
         AdMobAndroid.createBanner(AdMobAndroidAd.SmartBanner, AdMobAdPlacement.MiddleCenter);
         FishControl.state = FishState.Idle;
         Global.Score = 0;
-        // The delay is reset to a fixed 0.5 rather than to DieTime.
-        counter = 0.5f;
+        counter = DieTime;
+        countershare = 1.0f;
         Watting = false;
 
         GameOver.SetActive(false);

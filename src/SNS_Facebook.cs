@@ -71,6 +71,7 @@ public class SNS_Facebook : MonoBehaviour
         tex.Apply();
 
         byte[] screenshot = tex.EncodeToPNG();
+        Destroy(tex);
         // Setting this first lets the HUD show the waiting panel while the upload runs.
         HUD.Watting = true;
 

@@ -69,7 +69,14 @@ namespace UnityEngine
 
         public static void Destroy(Object obj)
         {
-            Engine.dying.Add((GameObject)obj);
+            if (obj is GameObject go)
+            {
+                Engine.dying.Add(go);
+            }
+            else
+            {
+                obj.destroyed = true;
+            }
         }
 
         public static T[] FindObjectsOfType<T>()
@@ -811,7 +818,7 @@ namespace UnityEngine
     }
 
     // Plain renderer stand-in: the screen it reads is blank, so its bytes are all zero.
-    public class Texture2D
+    public class Texture2D : Object
     {
         byte[] pixels;
 
