@@ -136,20 +136,16 @@ public class CCamera : MonoBehaviour
 
             m_pFinalResolution = ResolutionFromViewMode(m_pScreenResolution);
 
-            Vector3 newpos = m_pCamera.transform.position;
-            
             // Centred on the origin, for example a width of 800 gives -400 to 400.
             float left = -m_pFinalResolution.x * 0.5f;
             
             float right = left + m_pFinalResolution.x;
             
-            float top = -m_pFinalResolution.y * 0.5f;
+            float bottom = -m_pFinalResolution.y * 0.5f;
             
-            float bottom = top + m_pFinalResolution.y;
+            float top = bottom + m_pFinalResolution.y;
 
-            // Passing top as the negative value into the bottom slot inverts the y range compared
-            // with the usual Ortho(bottom, top) order.
-            m_pProjectionMatrix = Matrix4x4.Ortho(left, right, top, bottom, m_pCamera.nearClipPlane, m_pCamera.farClipPlane);
+            m_pProjectionMatrix = Matrix4x4.Ortho(left, right, bottom, top, m_pCamera.nearClipPlane, m_pCamera.farClipPlane);
         }
     }
 }
