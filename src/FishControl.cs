@@ -124,12 +124,8 @@ public class FishControl : MonoBehaviour {
 
         if (state == FishState.Jumping)
         {
-            Vector3 currenPos = JumpToPoint;
-
             // The target falls with the fish so the jump stays relative to the ongoing fall.
-            currenPos.y -= Fish.GetComponent<Fall>().FallSpeed * Time.deltaTime;
-
-            JumpToPoint = currenPos;
+            JumpToPoint.y -= Fish.GetComponent<Fall>().FallSpeed * Time.deltaTime;
 
             Fish.transform.position = Vector3.MoveTowards(Fish.transform.position, JumpToPoint, JumpSpeed * Time.deltaTime);
             
