@@ -54,14 +54,14 @@ public class ObstacleManager : MonoBehaviour
         {
             for(int j = 0; j < MaxNumberObstacle; j++)
             {
-                Transform newObstacles = Instantiate(ObstaclePrefabs[i]) as Transform;
+                Transform newObstacle = Instantiate(ObstaclePrefabs[i]) as Transform;
 
                 // Copies share the prefab's parent so they sit in the same UI hierarchy.
-                newObstacles.parent = ObstaclePrefabs[i].parent;
+                newObstacle.parent = ObstaclePrefabs[i].parent;
 
-                newObstacles.gameObject.SetActive(false);
+                newObstacle.gameObject.SetActive(false);
 
-                Obstacles.Add(newObstacles);
+                Obstacles.Add(newObstacle);
             }
         }
     }
